@@ -557,7 +557,16 @@ public class GameControl : MonoBehaviour
 		if(gameOver && !once_over)
         {
             once_over= true;
+            float d = bikes_[PlayerPrefs.GetInt("Bike_Num",0)].transform.position.z/200;
+            if(d > PlayerPrefs.GetFloat("HighScore",0))
+                PlayerPrefs.SetFloat("HighScore",d);
         }        
+		if(gameOver)
+            GameOver_popup();
+
+        //------------------Leader Board--------------------
+        if(play_signin)
+            LeaderBoard_PopUp();
     }
 
     public void LeaderBoard_PopUp()
