@@ -176,7 +176,10 @@ public class GameControlTests
     [InlineData(1500, 0)]
     public void CashBands(int cash, int achievement)
     {
-        Load(("Cash", cash));
+        Load();
+        Frames(200);
+        PlayerPrefs.SetInt("Cash", cash);
+        Frames(1);
         for (int n = 1; n <= 5; n++)
             Assert.Equal(n == achievement ? 1 : 0, PlayerPrefs.GetInt("AchivmentUnloacked" + n));
     }

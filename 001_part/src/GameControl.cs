@@ -262,11 +262,11 @@ public class GameControl : MonoBehaviour
 		}
 
 
-		// Escape pauses only while the game is running and not over, and resumes only from pause;
-		// after a loss it does nothing.
+		// Escape pauses only while the game is running, not over and not won, and resumes only
+		// from pause; after a loss or a win it does nothing.
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			if (!pause_ && !gameOver)
+			if (!pause_ && !gameOver && !gameWin)
 			{
                 pause_=true;
                 Time.timeScale = 0;

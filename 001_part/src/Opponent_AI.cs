@@ -273,6 +273,8 @@ public class Opponent_AI : MonoBehaviour
         // 0.8 seconds.
         this.gameObject.rigidbody.mass=50;
         dest_=true;
+        wheels_[0].motorTorque=0;
+        wheels_[1].motorTorque=0;
         Instantiate(explode,this.gameObject.transform.position,Quaternion.identity);
         yield return new WaitForSeconds(0.8f);
 

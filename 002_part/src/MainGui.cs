@@ -70,7 +70,7 @@ public class MainGui : MonoBehaviour
 		Social.ReportProgress ("CggIwvbc4hUQAhAA", 100.0, delegate(bool success)
 		{
 
-			PlayerPrefs.SetInt("AchivmentUnloacked1", 1);
+			if (success) PlayerPrefs.SetInt("AchivmentUnloacked1", 1);
 		});
 	}
 
@@ -79,7 +79,7 @@ public class MainGui : MonoBehaviour
 		Social.ReportProgress ("CggIwvbc4hUQAhAB", 100.0, delegate(bool success)
 		{
 			
-			PlayerPrefs.SetInt("AchivmentUnloacked2", 1);
+			if (success) PlayerPrefs.SetInt("AchivmentUnloacked2", 1);
 		});
 	}
 
@@ -88,7 +88,7 @@ public class MainGui : MonoBehaviour
 		Social.ReportProgress ("CggIwvbc4hUQAhAC", 100.0, delegate(bool success)
 		{
 			
-			PlayerPrefs.SetInt("AchivmentUnloacked3", 1);
+			if (success) PlayerPrefs.SetInt("AchivmentUnloacked3", 1);
 		});
 	}
 
@@ -97,7 +97,7 @@ public class MainGui : MonoBehaviour
 		Social.ReportProgress ("CggIwvbc4hUQAhAD", 100.0, delegate(bool success)
 		{
 			
-			PlayerPrefs.SetInt("AchivmentUnloacked4", 1);
+			if (success) PlayerPrefs.SetInt("AchivmentUnloacked4", 1);
 		});
 	}
 
@@ -106,7 +106,7 @@ public class MainGui : MonoBehaviour
 		Social.ReportProgress ("CggIwvbc4hUQAhAE", 100.0, delegate(bool success)
 		{
 			
-			PlayerPrefs.SetInt("AchivmentUnloacked5", 1);
+			if (success) PlayerPrefs.SetInt("AchivmentUnloacked5", 1);
 		});
 	}
 
