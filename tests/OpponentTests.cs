@@ -31,7 +31,11 @@ public class OpponentTests
         car.Ai_ = false;
         car.transform.position = new Vector3(x, 0, 50);
         if (blocker != 0)
-            new GameObject("blocker").AddComponent<BoxCollider>().transform.position = new Vector3(blocker, 0, 50);
+        {
+            var box = new GameObject("blocker").AddComponent<BoxCollider>();
+            box.transform.position = new Vector3(blocker, 0, 50);
+            box.size = new Vector3(1, 4, 4);
+        }
         Frames(1);
         car.AI();
         Frames(1000);
