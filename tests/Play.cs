@@ -19,7 +19,7 @@ public static class Play
         return Control;
     }
 
-    public static GameControl Control => (GameControl)GameObject.Find("GameController").GetComponent("GameControl");
+    public static GameControl Control => GameObject.Find("GameController").GetComponent<GameControl>();
     public static Opponent_AI Car => GameObject.Find("opponent").GetComponent<Opponent_AI>();
 
     public static void Frames(int n)

@@ -27,9 +27,9 @@ public class Opponent_AI : MonoBehaviour
 	{
 	    // Needs an object tagged "GameController" carrying GameControl in the scene; Update reads
 	    // its gameOver each frame.
-	    game_control = (GameControl)GameObject.FindGameObjectWithTag("GameController").GetComponent("GameControl");
+	    game_control = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameControl>();
 
-		int chanceL = Random.RandomRange(0,10);
+		int chanceL = Random.Range(0,10);
 		if(chanceL>7)
 			if(!dummy)
 				{
@@ -56,7 +56,7 @@ public class Opponent_AI : MonoBehaviour
         
 		// Velocity in m/s times 3.6 gives km/h; torque is cut at 40 km/h and restored below it,
 		// holding speed near that cap.
-		float kms = (this.rigidbody.velocity.magnitude*3.6f);
+		float kmh = this.rigidbody.velocity.magnitude*3.6f;
 		if(!game_control.gameOver)
         {
         
@@ -71,7 +71,7 @@ public class Opponent_AI : MonoBehaviour
                     timer_-=Time.deltaTime;
             LineChange();
 
-            if(kms>=40)
+            if(kmh>=40)
             {
                     wheels_[0].motorTorque=0;
                     wheels_[1].motorTorque=0;
@@ -104,38 +104,38 @@ public class Opponent_AI : MonoBehaviour
 	public void AI()
 	{
 
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hitRight = new RaycastHit();
 		
-		RaycastHit hit2= new RaycastHit();
+		RaycastHit hitLeft = new RaycastHit();
 		
 		// Both rays start 1 unit up; a side counts as open only when its hit lies beyond 4.5. A
 		// ray that hits nothing leaves distance at 0, so that side counts as blocked.
-		Physics.Raycast(new Vector3(this.transform.position.x,this.transform.position.y+1,this.transform.position.z), Vector3.left, out hit2, 100);
-		Physics.Raycast(new Vector3(this.transform.position.x,this.transform.position.y+1,this.transform.position.z), Vector3.right, out hit, 100);
+		Physics.Raycast(new Vector3(this.transform.position.x,this.transform.position.y+1,this.transform.position.z), Vector3.left, out hitLeft, 100);
+		Physics.Raycast(new Vector3(this.transform.position.x,this.transform.position.y+1,this.transform.position.z), Vector3.right, out hitRight, 100);
 
 
 		
-		bool right_obs=false;
-		bool left_obs=false;
+		bool right_open=false;
+		bool left_open=false;
 		
-		if(hit.distance>4.5f)
-			right_obs=true;
-		if(hit2.distance>4.5f)
-		 	left_obs=true;
+		if(hitRight.distance>4.5f)
+			right_open=true;
+		if(hitLeft.distance>4.5f)
+		 	left_open=true;
 		
 		// A car off centre by more than 0.75 heads back to the middle lane when that way is open;
 		// otherwise it picks the 3.5 lane right or left at random.
-		if(cur_x>0.75f && left_obs)
+		if(cur_x>0.75f && left_open)
 			des_x=0;
-		else if(cur_x<-0.75f && right_obs)
+		else if(cur_x<-0.75f && right_open)
 			des_x=0;
 		else
 		{
 		int r= Random.Range(0,2);
-			if(r>0 && right_obs)
+			if(r>0 && right_open)
 				des_x=3.5f;
 			else
-			if(left_obs)
+			if(left_open)
 				des_x=-3.5f;
 		}
 		
@@ -184,14 +184,12 @@ public class Opponent_AI : MonoBehaviour
 		o.y=c;
 		this.gameObject.transform.localEulerAngles=o;
 
-		int x =0;
         Vector3 f = this.gameObject.transform.eulerAngles;
-		f.x=x;
+		f.x=0;
 		this.gameObject.transform.eulerAngles=f;
 
-		int z=0;
 		Vector3 t = this.gameObject.transform.eulerAngles;
-		t.z=z;
+		t.z=0;
 		this.gameObject.transform.eulerAngles=t;
 	}
 	

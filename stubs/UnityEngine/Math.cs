@@ -68,6 +68,5 @@ namespace UnityEngine
     {
         static readonly System.Random random = new System.Random();
         public static int Range(int min, int max) => random.Next(min, max);
-        public static int RandomRange(int min, int max) => Range(min, max);
     }
 }

@@ -60,7 +60,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
         public void SendMessage(string methodName) => Engine.Send(this, methodName);
         public void SendMessage(string methodName, object value) => Engine.Send(this, methodName, value);
         public static GameObject Find(string name) => Engine.Live().FirstOrDefault(g => g.name == name);
