@@ -1,5 +1,4 @@
 using GooglePlayGames;
-using GooglePlayGames.BasicApi.Multiplayer;
 using UnityEngine;
 
 public class MainGui : MonoBehaviour
@@ -24,7 +23,7 @@ public class MainGui : MonoBehaviour
 		if (this.OnceGPS) {
 			// Invoke finds the method by name, so renaming SignIn stops the delayed sign-in
 			// without a compile error.
-			base.Invoke ("SignIn", 3f);
+			Invoke ("SignIn", 3f);
 		}
     }
 
@@ -46,7 +45,7 @@ public class MainGui : MonoBehaviour
 					this.mStatusText = "Welcome " + Social.localUser.userName;
 					// Posting waits for a successful sign-in, and this string must match
 					// PostLeaderBoard.
-					base.Invoke("PostLeaderBoard", 1f);
+					Invoke("PostLeaderBoard", 1f);
 				}
 				else
 				{
@@ -114,7 +113,7 @@ public class MainGui : MonoBehaviour
 	{
 		// Posts 0 when no cash has been saved.
 		int score = PlayerPrefs.GetInt ("Cash", 0);
-		Social.ReportScore ((long)score, "CggIwvbc4hUQAhAF", delegate(bool success)
+		Social.ReportScore (score, "CggIwvbc4hUQAhAF", delegate(bool success)
 		{
 			
 		});

@@ -64,9 +64,3 @@ namespace GooglePlayGames
         }
     }
 }
-
-namespace GooglePlayGames.BasicApi.Multiplayer
-{
-    // MainGui names this namespace; nothing in it is called.
-    internal static class Unused { }
-}
