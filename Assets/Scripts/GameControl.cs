@@ -216,7 +216,6 @@ public class GameControl : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-        int hits;
 		// Cash is read from PlayerPrefs each frame. Each achievement fires only inside its own
 		// 500-wide band, e.g. 1200 unlocks the first, but 1600 skips it.
 		int cash = PlayerPrefs.GetInt("Cash",0);
@@ -280,8 +279,6 @@ public class GameControl : MonoBehaviour
 		}
 
 
-        hits = PlayerPrefs.GetInt("HitsCount");
-
 
         //---------------Game Completionn Requirements-----------------
         if(!pause_ && !gameOver)
@@ -308,7 +305,7 @@ public class GameControl : MonoBehaviour
                 {
                     winOnce=true;
                     WinGame(); 
-                    UnlockAchivments.gameObject.SendMessage("Achivment5Cleared");
+                    UnlockAchivments.SendMessage("Achivment5Cleared");
                 }
 
                 if(PlayerPrefs.GetInt("selectedMissioin")==8 )
@@ -324,7 +321,7 @@ public class GameControl : MonoBehaviour
                 {
                     winOnce=true;
                     WinGame(); 
-                    UnlockAchivments.gameObject.SendMessage("Achivment4Cleared");
+                    UnlockAchivments.SendMessage("Achivment4Cleared");
                 }
 
                 if(PlayerPrefs.GetInt("selectedMissioin")==6 && PlayerPrefs.GetInt("HitsCount")>=5 && PlayerPrefs.GetInt("PunchCount")>=5 && !winOnce)
@@ -340,7 +337,7 @@ public class GameControl : MonoBehaviour
                             {
                                 winOnce=true;
                                 WinGame(); 
-                                UnlockAchivments.gameObject.SendMessage("Achivment3Cleared");
+                                UnlockAchivments.SendMessage("Achivment3Cleared");
                             }
 
                 if(PlayerPrefs.GetInt("selectedMissioin")==4 )
@@ -359,7 +356,7 @@ public class GameControl : MonoBehaviour
                             {
                                 winOnce=true;
                                 WinGame();      
-                                UnlockAchivments.gameObject.SendMessage("Achivment2Cleared");
+                                UnlockAchivments.SendMessage("Achivment2Cleared");
                             }
 
 
@@ -383,7 +380,7 @@ public class GameControl : MonoBehaviour
                     {
                         winOnce=true;
                         WinGame();      
-                        UnlockAchivments.gameObject.SendMessage("Achivment1Cleared");
+                        UnlockAchivments.SendMessage("Achivment1Cleared");
                     }
                 }
             }
@@ -488,8 +485,6 @@ public class GameControl : MonoBehaviour
 	
 		if(!gamePlay)
 		{
-            int map =  PlayerPrefs.GetInt("selectedMap");
-
             // Both start buttons run the same steps: mark the game started, start spawning, hide
             // the objective, and for challenge missions 5, 9 and 10 turn on heliWork, the missions
             // whose goals use heliHitCoins or zombieHitCoins.
@@ -620,7 +615,7 @@ public class GameControl : MonoBehaviour
     /// both axes; unequal ratios stretch the GUI.
     /// </summary>
     public static void AutoResize(int screenWidth, int screenHeight) {
-       Vector2 resizeRatio = new Vector2((float)Screen.width / (float)screenWidth, (float)Screen.height / (float)screenHeight);
+       Vector2 resizeRatio = new Vector2((float)Screen.width / screenWidth, (float)Screen.height / screenHeight);
       GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(resizeRatio.x, resizeRatio.y, 1));
     }
 }
